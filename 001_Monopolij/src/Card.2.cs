@@ -1,0 +1,26 @@
+namespace Monopolij
+{
+    public enum CardType
+    {
+        Chance,
+        Chest
+    }
+
+    /// <summary>
+    /// Names are parsed from card text by Card, so they must match the data exactly.
+    /// </summary>
+    public enum CardActions
+    {
+        Advance,
+        AdvanceToRailroad,
+        AdvanceToUtility,
+        GoToJail,
+        GoBack,
+        JailFreeCard,
+        Collect,
+        CollectEachPlayer,
+        Pay,
+        PayEachPlayer,
+        PayPerRealEstate
+    }
+}
