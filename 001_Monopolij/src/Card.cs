@@ -40,5 +40,25 @@ namespace Monopolij
 			// when Game casts it to int.
 			this.args = args;
 		}
+
+		/// <summary>
+		/// Constructs a card from the board data. action must match a CardActions name exactly.
+		/// data is a comma-separated list of integers, e.g. "50,10" gives arguments {50, 10}, which
+		/// are formatted into text. With no data, text keeps any braces literally.
+		/// </summary>
+		public Card(string text, string action, string data)
+		{
+			this.action = (CardActions)Enum.Parse(typeof(CardActions), action);
+			this.text = text;
+			this.args = new int?[0];
+
+			if (data != "")
+			{
+				// Each part goes through int.Parse, so a non-numeric part throws FormatException.
+				object[] parameters = Utility.ConvertToObjectArray(data.Split(','));
+				this.text = String.Format(text, parameters);
+				this.args = Array.ConvertAll(parameters, p => (int?)p);
+			}
+		}
 	}
 }

@@ -177,8 +177,8 @@ namespace Monopolij
 		public void GetNextCards(out int chestIndex, out int chanceIndex)
 		{
 			Random r = new Random();
-			chestIndex = nextChest = r.Next(chest.Length - 1);
-			chanceIndex = nextChance = r.Next(chance.Length - 1);
+			chestIndex = nextChest = r.Next(chest.Length);
+			chanceIndex = nextChance = r.Next(chance.Length);
 		}
 
 		public void SetNextCard(int chestIndex, int chanceIndex)
@@ -413,7 +413,7 @@ namespace Monopolij
 		}
 
 		/// <summary>
-		/// Sends a player to jail. Always changes the current player.
+		/// Sends a player to jail. The current player stays; the caller ends the turn.
 		/// </summary>
 		/// <param name="player">The index of the player</param>
 		private void GoToJail(int player)
@@ -786,7 +786,8 @@ namespace Monopolij
 				#region GoToJail
 				case ActionTypes.GoToJail:
 					GoToJail(player);
-					NextTurn();
+					// Jail ends the player's own turn, even after a double.
+					RollStatus = RollStatus.FinishMove;
 					break;
 				#endregion
 				#region IncomeTax
@@ -856,6 +857,7 @@ namespace Monopolij
 				{
 					OnLog("{0} pays rent to {1} (${2})", players[player].PlayerName, players[owner].PlayerName, rent);
 					ChangeTotal(player, -rent);
+					ChangeTotal(owner, rent);
 				}
 			}
 			#endregion

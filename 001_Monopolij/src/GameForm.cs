@@ -11,6 +11,7 @@ namespace Monopolij
 
     using Monopolij.Remoting;
     using Monopolij.Properties;
+    using Message = Monopolij.Remoting.Message;
 
     public class GameForm : Form
     {
@@ -102,6 +103,7 @@ namespace Monopolij
             {
                 try
                 {
+                    server.Stop();
                 }
                 catch { }
             }
@@ -243,11 +245,20 @@ namespace Monopolij
                     HandleRoll();
                     break;
                 case MessageType.Buy:
+                    index = Convert.ToInt32(message.Parameters[0]);
+                    if (index < 0 || index >= game.Squares.Length)
+                        break;
+                    board.SelectedSquare = game.Squares[index];
                     HandleBuy();
                     break;
                 case MessageType.Sell:
+                    index = Convert.ToInt32(message.Parameters[0]);
+                    if (index < 0 || index >= game.Squares.Length)
+                        break;
+                    board.SelectedSquare = game.Squares[index];
                     HandleSell();
                     break;
+                case MessageType.ForfeitSelf:
                 case MessageType.Forfeit:
                     HandleForfeit();
                     break;
@@ -855,11 +866,13 @@ namespace Monopolij
 
             int cchest = 0, cchance = 0;
             bool remote = ActionShouldBeRemoted();
+            // A roll applied from a network message keeps the cards that the message set.
+            bool fromMessage = dice1Value > -1;
 
             if (game.CanRollDice())
             {
                 RollDice();
-                if (remote)
+                if (!fromMessage)
                     game.GetNextCards(out cchance, out cchest);
             }
 

@@ -20,6 +20,7 @@ namespace Monopolij.Remoting {
         GiveLot,
         ReceiveLot,
         TransferFunds,
-        TransferJailCard
+        TransferJailCard,
+        None
     }
 }

@@ -277,7 +277,7 @@ namespace Spark.Windows
 				g.TranslateTransform(ShadowSize, captionHeight);
 
 				foreach(Element element in this.Elements)
-					element.OnPaint(new PaintEventArgs(g, Rectangle.Empty));
+					element.OnPaint(new PaintEventArgs(g, element.ClipRectangle));
 			}
 
 			SetBitmap(finalBitmap, ByteOpacity);
@@ -312,7 +312,7 @@ namespace Spark.Windows
 			using(Graphics g = Graphics.FromImage(this.finalBitmap))
 			{
 				g.TranslateTransform(ShadowSize, captionHeight);
-				element.OnPaint(new PaintEventArgs(g, Rectangle.Empty));
+				element.OnPaint(new PaintEventArgs(g, element.ClipRectangle));
 			}
 
 			SetBitmap(finalBitmap, ByteOpacity);

@@ -97,22 +97,23 @@ namespace Spark.Drawing.Effects {
 						pixel = bitmap.GetPixelArgb(blurCol, row);
 
 						v = blurTable[i];
-						r += ((pixel >> 16) & 0xFF) * v;
-						g += ((pixel >> 8) & 0xFF) * v;
-						b += ((pixel >> 0) & 0xFF) * v;
-						if (hasAlpha) {
-							int alpha = (pixel >> 24) & 0xFF;
-							r /= 255.0 * alpha; g /= 255.0 * alpha; b /= 255.0 * alpha;
-							a += alpha * v;
-						}
+						// Each colour counts by its alpha, so transparent pixels add no colour.
+						int alpha = hasAlpha ? (pixel >> 24) & 0xFF : 255;
+						r += ((pixel >> 16) & 0xFF) * v * alpha;
+						g += ((pixel >> 8) & 0xFF) * v * alpha;
+						b += ((pixel >> 0) & 0xFF) * v * alpha;
+						a += alpha * v;
 
 						// gauss holds only the weights actually used, so dividing by it keeps the
-						// colour normalized near the image edges.
+						// alpha normalized near the image edges.
 						gauss += v;
 					}
 
 					// Calculate final blur color
-					r /= gauss; g /= gauss; b /= gauss; a /= gauss;
+					// Colours divide by the alpha-weighted total; a fully transparent neighbourhood
+					// gives colour 0.
+					if (a > 0) { r /= a; g /= a; b /= a; }
+					a /= gauss;
 					byte px = (byte) Math.Round(r), py = (byte) Math.Round(g), pz = (byte) Math.Round(b), ar = (byte) Math.Round(a);
 					if (px > 255) px = 255;
 					if (py > 255) py = 255;
@@ -157,20 +158,21 @@ namespace Spark.Drawing.Effects {
 						pixel = workBitmap.GetPixelArgb(col, blurRow);
 
 						v = blurTable[i];
-						r += ((pixel >> 16) & 0xFF) * v;
-						g += ((pixel >> 8) & 0xFF) * v;
-						b += ((pixel >> 0) & 0xFF) * v;
-						if (hasAlpha) {
-							int alpha = (pixel >> 24) & 0xFF;
-							r /= 255.0 * alpha; g /= 255.0 * alpha; b /= 255.0 * alpha;
-							a += alpha * v;
-						}
+						// Each colour counts by its alpha, so transparent pixels add no colour.
+						int alpha = hasAlpha ? (pixel >> 24) & 0xFF : 255;
+						r += ((pixel >> 16) & 0xFF) * v * alpha;
+						g += ((pixel >> 8) & 0xFF) * v * alpha;
+						b += ((pixel >> 0) & 0xFF) * v * alpha;
+						a += alpha * v;
 
 						gauss += v;
 					}
 
 					// Calculate final blur color
-					r /= gauss; g /= gauss; b /= gauss; a /= gauss;
+					// Colours divide by the alpha-weighted total; a fully transparent neighbourhood
+					// gives colour 0.
+					if (a > 0) { r /= a; g /= a; b /= a; }
+					a /= gauss;
 					byte px = (byte) Math.Round(r), py = (byte) Math.Round(g), pz = (byte) Math.Round(b), ar = (byte) Math.Round(a);
 					if (px > 255) px = 255;
 					if (py > 255) py = 255;

@@ -174,7 +174,7 @@ namespace Spark.Windows.Elements {
 			float h = Math.Min(size.Height, Height - y - Padding.Bottom);
 
 
-			g.DrawString(Text, Font, new SolidBrush(ForeColor), new RectangleF(x, y, w, h), format);
+			g.DrawString(Text, Font, new SolidBrush(ForeColor), new RectangleF(ClipRectangle.X + x, ClipRectangle.Y + y, w, h), format);
 		}
 	}
 }

@@ -1,0 +1,86 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Spark.Windows
+{
+	/// <summary>
+	/// The user32 and gdi32 functions a layered window calls.
+	/// </summary>
+	internal static class NativeMethods
+	{
+		public const byte AC_SRC_OVER = 0x00;
+		public const byte AC_SRC_ALPHA = 0x01;
+		public const int ULW_ALPHA = 0x02;
+
+		[Flags]
+		public enum WindowStyles : uint
+		{
+			WS_EX_LAYERED = 0x00080000,
+		}
+
+		public enum Metric
+		{
+			CXSIZE = 30,
+			CYSIZE = 31,
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		public struct Size
+		{
+			public int cx;
+			public int cy;
+
+			public Size(int cx, int cy)
+			{
+				this.cx = cx;
+				this.cy = cy;
+			}
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		public struct Point
+		{
+			public int x;
+			public int y;
+
+			public Point(int x, int y)
+			{
+				this.x = x;
+				this.y = y;
+			}
+		}
+
+		[StructLayout(LayoutKind.Sequential, Pack = 1)]
+		public struct BlendFunction
+		{
+			public byte BlendOp;
+			public byte BlendFlags;
+			public byte SourceConstantAlpha;
+			public byte AlphaFormat;
+		}
+
+		[DllImport("user32.dll", SetLastError = true)]
+		public static extern bool UpdateLayeredWindow(IntPtr hwnd, IntPtr hdcDst, ref Point pptDst, ref Size psize, IntPtr hdcSrc, ref Point pptSrc, int crKey, ref BlendFunction pblend, int dwFlags);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetDC(IntPtr hWnd);
+
+		[DllImport("user32.dll")]
+		public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
+		[DllImport("user32.dll")]
+		public static extern int GetSystemMetrics(Metric index);
+
+		[DllImport("gdi32.dll", SetLastError = true)]
+		public static extern IntPtr CreateCompatibleDC(IntPtr hDC);
+
+		[DllImport("gdi32.dll", SetLastError = true)]
+		public static extern bool DeleteDC(IntPtr hdc);
+
+		[DllImport("gdi32.dll")]
+		public static extern IntPtr SelectObject(IntPtr hDC, IntPtr hObject);
+
+		[DllImport("gdi32.dll", SetLastError = true)]
+		public static extern bool DeleteObject(IntPtr hObject);
+	}
+}
