@@ -54,8 +54,8 @@ namespace Monopolij
 		}
 
 		/// <summary>
-		/// Returns the start of cell <paramref name="cell"/> (0 to 11) along a side of
-		/// <paramref name="length"/>: cells 0 and 10 are the corners.
+		/// Returns where cell <paramref name="cell"/> of a side of <paramref name="length"/> starts:
+		/// cells 0 and 10 are the corners, and cell 11 gives the end of the side.
 		/// </summary>
 		private static float Edge(int cell, float length)
 		{
@@ -115,6 +115,9 @@ namespace Monopolij
 			Graphics g = pe.Graphics;
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 
+			// The text is the control's Font, made smaller on a board too small for it: a sixth of a
+			// unit, in points.
+			using (Font font = new Font(Font.FontFamily, Math.Min(Font.SizeInPoints, Math.Min(Width, Height) / Units / 6)))
 			using (StringFormat center = new StringFormat())
 			{
 				center.Alignment = StringAlignment.Center;
@@ -131,7 +134,7 @@ namespace Monopolij
 					bool turned = s.Direction == Direction.Left || s.Direction == Direction.Right;
 					float w = turned ? s.Bounds.Height : s.Bounds.Width;
 					float h = turned ? s.Bounds.Width : s.Bounds.Height;
-					PaintSquare(g, s, new RectangleF(-w / 2, -h / 2, w, h), center);
+					PaintSquare(g, s, new RectangleF(-w / 2, -h / 2, w, h), font, center);
 					g.Restore(state);
 				}
 			}
@@ -142,7 +145,7 @@ namespace Monopolij
 		/// Paints one square in <paramref name="rct"/>, its top edge towards the middle: the colour
 		/// band with the houses, the name, the players standing there, then the price and owner.
 		/// </summary>
-		private void PaintSquare(Graphics g, Square s, RectangleF rct, StringFormat center)
+		private void PaintSquare(Graphics g, Square s, RectangleF rct, Font font, StringFormat center)
 		{
 			g.FillRectangle(s.Selected ? Brushes.Gold : Brushes.Ivory, rct);
 
@@ -165,11 +168,12 @@ namespace Monopolij
 						g.FillRectangle(Brushes.Green, rct.X + gap + i * (size + gap), rct.Y + gap, size, size);
 				text.Y += band;
 			}
-			g.DrawString(s.Name, Font, Brushes.Black, text, center);
+			g.DrawString(s.Name, font, Brushes.Black, text, center);
 
-			// Players stand in a row below the name.
-			float avatar = Math.Min(rct.Width / 4, rct.Height / 4);
-			float x = rct.X + 2;
+			// Players stand in a row below the name, from the left; an estate's owner ends the row
+			// on the right. Five avatars fit in the row.
+			float avatar = Math.Min((rct.Width - 6) / 5, rct.Height / 4);
+			float x = rct.X + 1;
 			for (int p = 0; p < game.Players.Length; p++)
 			{
 				if (s[p])
@@ -182,18 +186,17 @@ namespace Monopolij
 			EstateSquare es = s as EstateSquare;
 			if (es != null)
 			{
-				RectangleF bottom = new RectangleF(rct.X, rct.Bottom - band, rct.Width, band);
 				if (es.Owner >= 0)
 				{
-					float size = band - 2;
-					g.DrawImage(game.Players[es.Owner].Avatar, bottom.X + 1, bottom.Y + 1, size, size);
-					bottom.X += size;
-					bottom.Width -= size;
+					RectangleF owner = new RectangleF(rct.Right - 1 - avatar, text.Bottom, avatar, avatar);
+					g.DrawImage(game.Players[es.Owner].Avatar, owner);
+					g.DrawRectangle(Pens.Black, owner.X, owner.Y, owner.Width, owner.Height);
 				}
+				RectangleF bottom = new RectangleF(rct.X, rct.Bottom - band, rct.Width, band);
 				if (es.Mortgaged)
-					g.DrawString("Mortgaged", Font, Brushes.Red, bottom, center);
+					g.DrawString("Mortgaged", font, Brushes.Red, bottom, center);
 				else
-					g.DrawString("$" + es.Price, Font, Brushes.Black, bottom, center);
+					g.DrawString("$" + es.Price, font, Brushes.Black, bottom, center);
 			}
 
 			g.DrawRectangle(Pens.Black, rct.X, rct.Y, rct.Width, rct.Height);

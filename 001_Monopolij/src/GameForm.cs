@@ -159,13 +159,13 @@ namespace Monopolij
 
                 SetStatusText("Waiting for clients to connect...");
                 this.Text += " (Server)";
-                roll.Enabled = false;
+                roll.Enabled = forfeit.Enabled = exchange.Enabled = false;
                 return;
             }
             else
                 if (options.RemoteGame)
                 {
-                    roll.Enabled = false;
+                    roll.Enabled = forfeit.Enabled = exchange.Enabled = false;
                     isClient = true;
                     client = new GameClient(options.RemoteHost);
                     client.ClientConnected += new EventHandler(client_ClientConnected);
@@ -209,6 +209,7 @@ namespace Monopolij
             playersControl = new Players(game);
             playersControl.Dock = DockStyle.Fill;
             playersPanel.Controls.Add(playersControl);
+            SetButtons();
         }
 
         #endregion
@@ -531,6 +532,8 @@ namespace Monopolij
             board.Dispose();
 
             CleanRemoting();
+            isRemoted = isClient = false;
+            addPlayer = 0;
         }
 
         #endregion
@@ -819,6 +822,8 @@ namespace Monopolij
 
         private void game_GameEnded(object sender, PlayerEventArgs e)
         {
+            // The game is over, so a network player leaving now is no forfeit.
+            CleanRemoting();
             Utility.PlaySound("good");
             if (MessageBox.Show(e.Player.PlayerName + " has won!\nStart a new game?", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question)
                 == DialogResult.Yes)

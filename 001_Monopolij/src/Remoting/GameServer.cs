@@ -152,9 +152,9 @@ namespace Monopolij.Remoting
         private void Read(object state)
         {
             int player = (int)state;
-            StreamReader reader = new StreamReader(clients[player].GetStream());
             try
             {
+                StreamReader reader = new StreamReader(clients[player].GetStream());
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
