@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -20,13 +19,7 @@ namespace Monopolij.Tests
 
 		private static ClickBoard CreateBoard(out Game game)
 		{
-			object[] args = new object[4];
-			typeof(GameForm).GetMethod("ParseBoard", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
-			Square[] squares = (Square[])args[1];
-			Player[] players = { new Player(0, "Ann", false, 0), new Player(1, "Bob", false, 1) };
-			for (int i = 0; i < players.Length; i++)
-				squares[0][i] = true;
-			game = new Game(squares, (Dictionary<string, List<Square>>)args[0], players, (Card[])args[2], (Card[])args[3], false);
+			game = GameTests.NewGame(2);
 			ClickBoard board = new ClickBoard(game);
 			board.Size = new Size(600, 480);
 			return board;

@@ -41,15 +41,10 @@ namespace Monopolij.Tests {
         /// </summary>
         [Fact]
         public void ExchangeMovesMoneyJailCardsAndEstatesBothWays() {
-            object[] board = new object[4];
-            typeof(GameForm).GetMethod("ParseBoard", Private).Invoke(null, board);
-            Player[] players = { new Player(0, "Ann", false, 0), new Player(1, "Bob", false, 1) };
-            foreach (Player p in players)
-                p.Total = 1500;
+            Game game = GameTests.NewGame(2);
+            Player[] players = game.Players;
             players[0].JailFreeCards = 1;
             players[1].JailFreeCards = 2;
-            Game game = new Game((Square[]) board[1], (Dictionary<string, List<Square>>) board[0], players,
-                                 (Card[]) board[2], (Card[]) board[3], false);
             EstateSquare give = (EstateSquare) game.Squares[1], take = (EstateSquare) game.Squares[3], kept = (EstateSquare) game.Squares[5];
             give.Owner = 0;
             take.Owner = kept.Owner = 1;
