@@ -271,11 +271,11 @@ namespace Monopolij
 				#region Implements CollectEachPlayer
 				case CardActions.CollectEachPlayer:
 					for (index = 0; index < players.Length; index++)
-						if (index != currentPlayer)
+						if (index != currentPlayer && players[index].Active)
 							ChangeTotal(index, -(int)c[0]);
-					// players.Length counts every player, active or not, matching the loop above.
-					// With 4 players and 10 each, this is 30.
-					total = ((int)c[0] * (players.Length - 1));
+					// Only active players pay, matching the loop above. With 4 active players and 10
+					// each, this is 30.
+					total = ((int)c[0] * (CountActivePlayers() - 1));
 					ChangeTotal(currentPlayer, total);
 					OnLog(cp.PlayerName + ": " + type + ": " + c.Text + " ($" + total + ")");
 					break;
@@ -290,6 +290,8 @@ namespace Monopolij
 				#region Implements GoToJail
 				case CardActions.GoToJail:
 					GoToJail(currentPlayer);
+					// Jail ends the player's own turn, even after a double, as the square does.
+					RollStatus = RollStatus.FinishMove;
 					OnLog(cp.PlayerName + ": " + type + ": " + c.Text);
 					break;
 				#endregion
@@ -696,8 +698,8 @@ namespace Monopolij
 			Player p = players[playerIndex];
 			foreach (Square s in squares)
 			{
-				// Clears the player's marker everywhere and gives owned estates back to the bank.
-				// BuiltHouses and Mortgaged keep their values.
+				// Clears the player's marker everywhere and gives owned estates back to the bank,
+				// with no houses and unmortgaged.
 				s[playerIndex] = false;
 				if (s is EstateSquare)
 				{
@@ -706,15 +708,18 @@ namespace Monopolij
 					{
 						// Unown all owned estates.
 						es.Owner = -1;
+						es.Mortgaged = false;
+						if (es is CitySquare)
+							(es as CitySquare).BuiltHouses = 0;
 					}
 				}
 			}
 			p.Active = false;
 			OnLog("{0} has forfeited the game", p.PlayerName);
-			// The turn advances even when the forfeiting player was not the current one.
+			// The turn advances only when the forfeiting player was the current one.
 			if (CountActivePlayers() == 1)
 				EndGame();
-			else
+			else if (playerIndex == currentPlayer)
 				NextTurn();
 		}
 

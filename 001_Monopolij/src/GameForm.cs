@@ -260,8 +260,12 @@ namespace Monopolij
                     HandleSell();
                     break;
                 case MessageType.ForfeitSelf:
-                case MessageType.Forfeit:
                     HandleForfeit();
+                    break;
+                case MessageType.Forfeit:
+                    index = Convert.ToInt32(message.Parameters[0]);
+                    if (IsPlayerIndex(index))
+                        ForfeitPlayer(index);
                     break;
                 case MessageType.Player:
                     index = Convert.ToInt32(message.Parameters[0]);
@@ -278,7 +282,7 @@ namespace Monopolij
                     {
                         AddGameControls();
 
-                        SetStatusText("Remote player's turn.");
+                        SetRollText();
                     }
                     break;
                 case MessageType.PlayerNumber:
@@ -493,7 +497,8 @@ namespace Monopolij
             }
 
             SetStatusText("Client " + e.Client + " disconnected.");
-            game.PlayerForfeit(e.Client);
+            server.SendToAll(Message.Create(MessageType.Forfeit, e.Client));
+            ForfeitPlayer(e.Client);
         }
 
         private void server_ClientsConnected(object sender, EventArgs e)
@@ -976,20 +981,28 @@ namespace Monopolij
                     currentOffer.Squares1 = exchangeForm.Squares1;
                     currentOffer.Squares2 = exchangeForm.Squares2;
 
-                    HandleNetworkAction(MessageType.OfferStart, exchangeForm.Player2);
-                    HandleNetworkAction(MessageType.TransferFunds, exchangeForm.Funds1, exchangeForm.Funds2);
-                    HandleNetworkAction(MessageType.TransferJailCard, exchangeForm.Jail1, exchangeForm.Jail2);
-                    foreach (int s in exchangeForm.Squares1)
-                        HandleNetworkAction(MessageType.GiveLot, s);
-                    foreach (int s in exchangeForm.Squares2)
-                        HandleNetworkAction(MessageType.ReceiveLot, s);
-                    HandleNetworkAction(MessageType.OfferEnd);
+                    SendOffer();
                 }
             } else
                 if (exchangeForm.DialogResult == DialogResult.OK)
                 {
+                    // The other tables apply a trade between this table's players as an accepted offer.
+                    SendOffer();
+                    HandleNetworkAction(MessageType.OfferAccept);
                     MakeExchange(exchangeForm);
                 }
+        }
+
+        private void SendOffer()
+        {
+            HandleNetworkAction(MessageType.OfferStart, exchangeForm.Player2);
+            HandleNetworkAction(MessageType.TransferFunds, exchangeForm.Funds1, exchangeForm.Funds2);
+            HandleNetworkAction(MessageType.TransferJailCard, exchangeForm.Jail1, exchangeForm.Jail2);
+            foreach (int s in exchangeForm.Squares1)
+                HandleNetworkAction(MessageType.GiveLot, s);
+            foreach (int s in exchangeForm.Squares2)
+                HandleNetworkAction(MessageType.ReceiveLot, s);
+            HandleNetworkAction(MessageType.OfferEnd);
         }
 
         private void MakeExchange(IOffer offer)
@@ -1032,10 +1045,20 @@ namespace Monopolij
         {
             HandleNetworkAction(MessageType.ForfeitSelf);
 
-            game.PlayerForfeit(game.CurrentPlayer);
+            ForfeitPlayer(game.CurrentPlayer);
+        }
+
+        private void ForfeitPlayer(int player)
+        {
+            Game forfeited = game;
+            forfeited.PlayerForfeit(player);
+            // A forfeit that ended the game may have started a new one.
+            if (game != forfeited)
+                return;
 
             board.SelectedSquare = game.GetPlayerSquare(game.CurrentPlayer);
             ShowInfo(board.SelectedSquare);
+            SetRollText();
 
             playersControl.Refresh();
             board.Refresh();

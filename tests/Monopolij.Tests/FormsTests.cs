@@ -68,5 +68,50 @@ namespace Monopolij.Tests {
             Assert.Equal(new[] { 2, 1 }, new[] { players[0].JailFreeCards, players[1].JailFreeCards });
             Assert.Equal(new[] { 1, 0, 1 }, new[] { give.Owner, take.Owner, kept.Owner });
         }
+
+        /// <summary>
+        /// A roll onto Income Tax with no cash, then GameForm's Forfeit, as the buttons do.
+        /// </summary>
+        [Fact]
+        public void AfterAForfeitInDebtTheNextPlayerCanRoll() {
+            Game game = GameTests.NewGame(3);
+            game.Players[0].Total = 0;
+
+            using (GameForm gameForm = new GameForm()) {
+                typeof(GameForm).GetField("game", Private).SetValue(gameForm, game);
+                typeof(GameForm).GetMethod("AddGameControls", Private).Invoke(gameForm, null);
+                Button roll = Find<Button>(gameForm, "roll");
+                // The dice roll in their windows, as on the shown form.
+                foreach (string dice in new[] { "dice1", "dice2" })
+                    Assert.NotEqual(System.IntPtr.Zero, Find<Dice>(gameForm, dice).Handle);
+                typeof(GameForm).GetField("dice1Value", Private).SetValue(gameForm, 1);
+                typeof(GameForm).GetField("dice2Value", Private).SetValue(gameForm, 3);
+                typeof(GameForm).GetMethod("roll_Click", Private).Invoke(gameForm, new object[] { roll, null });
+                Assert.Equal("Pay Debt", roll.Text);
+                Assert.False(roll.Enabled);
+
+                typeof(GameForm).GetMethod("forfeit_Click", Private).Invoke(gameForm, new object[] { roll, null });
+                Assert.Equal(1, game.CurrentPlayer);
+                Assert.Equal("Roll", roll.Text);
+                Assert.True(roll.Enabled);
+            }
+        }
+
+        /// <summary>
+        /// The host's messages to a joined table whose player is in the first row.
+        /// </summary>
+        [Fact]
+        public void AJoinedTableCanRollWhenItsPlayerIsFirst() {
+            using (GameForm gameForm = new GameForm()) {
+                typeof(GameForm).GetField("game", Private).SetValue(gameForm, GameTests.NewGame(1));
+                Button roll = Find<Button>(gameForm, "roll");
+                roll.Enabled = false;
+                MethodInfo process = typeof(GameForm).GetMethod("ProcessClientMessage", Private);
+                foreach (string line in new[] { "PLNO 0 2", "PLYR 0 \"Ann\" 0", "PLYR 1 \"Bob\" 1" })
+                    process.Invoke(gameForm, new object[] { Remoting.Message.Parse(line) });
+
+                Assert.True(roll.Enabled);
+            }
+        }
     }
 }

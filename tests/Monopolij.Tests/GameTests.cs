@@ -299,7 +299,7 @@ namespace Monopolij.Tests
         [Fact]
         public void ForfeitsReturnEstatesToTheBankAndTheLastActivePlayerWins()
         {
-            Game game = NewGame(3);
+            Game game = NewGame(4);
             ((EstateSquare)game.Squares[1]).Owner = 0;
             Player winner = null;
             game.GameEnded += (sender, e) => winner = e.Player;
@@ -310,8 +310,37 @@ namespace Monopolij.Tests
             Assert.Equal(1, game.CurrentPlayer);
             Assert.Null(winner);
 
+            game.PlayerForfeit(3);
+            Assert.Equal(1, game.CurrentPlayer);
+
             game.PlayerForfeit(1);
             Assert.Same(game.Players[2], winner);
+        }
+
+        [Fact]
+        public void JailCardEndsTheTurnAndForfeitedPlayersNeitherPayNorKeepBuildings()
+        {
+            Game game = NewGame(3);
+            CitySquare elm = (CitySquare)game.Squares[1], ash = (CitySquare)game.Squares[3];
+            elm.Owner = ash.Owner = 1;
+            elm.Mortgaged = true;
+            ash.BuiltHouses = 2;
+            game.PlayerForfeit(1);
+            Assert.Equal(new[] { -1, -1, 0 }, new[] { elm.Owner, ash.Owner, ash.BuiltHouses });
+            Assert.False(elm.Mortgaged);
+
+            // A double onto Community Chest draws the birthday card, then a double onto Chance the Go to Jail card.
+            game.SetNextCard(Array.FindIndex(game.Chest, c => c.Action == CardActions.CollectEachPlayer),
+                             Array.FindIndex(game.Chance, c => c.Action == CardActions.GoToJail));
+            game.HandleTurn(1, 1);
+            Assert.Equal(new[] { 1510, 1500, 1490 }, Array.ConvertAll(game.Players, p => p.Total));
+            Assert.Equal(RollStatus.Roll, game.RollStatus);
+            Place(game, 0, 5);
+            game.HandleTurn(1, 1);
+            Assert.True(game.Players[0].InJail);
+            Assert.Equal(RollStatus.FinishMove, game.RollStatus);
+            game.HandleTurn(0, 0);
+            Assert.Equal(2, game.CurrentPlayer);
         }
     }
 }

@@ -110,6 +110,35 @@ namespace Monopolij.Tests
         }
 
         [Fact]
+        public void AClosedConnectionIsDroppedAndTheOthersStillGetMessages()
+        {
+            int port = FreePort();
+            GameServer server = new GameServer(new List<int> { 1, 2 }, 3) { Port = port };
+            ManualResetEvent connected = new ManualResetEvent(false), gone = new ManualResetEvent(false);
+            server.ClientsConnected += delegate { connected.Set(); };
+            server.ClientDisconnected += delegate { gone.Set(); };
+            Host(server);
+
+            BlockingCollection<string> lines = new BlockingCollection<string>();
+            GameClient stays = new GameClient("localhost") { Port = port };
+            stays.MessageReceived += (s, e) => lines.Add(e.Message.RawData);
+            stays.Start();
+            stays.StartRunning();
+            TcpClient leaves = new TcpClient("localhost", port);
+            Assert.True(connected.WaitOne(5000));
+            server.StartRunning();
+            leaves.Close();
+            Assert.True(gone.WaitOne(5000));
+
+            for (int i = 0; i < 3; i++)
+                server.SendToAll("TURN");
+            Assert.StartsWith("PLNO", Take(lines));
+            for (int i = 0; i < 3; i++)
+                Assert.Equal("TURN", Take(lines));
+            server.Stop();
+        }
+
+        [Fact]
         public void StopWhileWaitingForClientsFreesThePortQuietly()
         {
             int port = FreePort();

@@ -126,16 +126,26 @@ namespace Monopolij.Remoting
         }
 
         /// <summary>
-        /// Sends a line to every network player but one.
+        /// Sends a line to every network player but one. A connection that has closed is dropped.
         /// </summary>
         /// <param name="text">The line to send.</param>
         /// <param name="exceptPlayer">The index of the player who does not get it.</param>
         public void SendToAll(string text, int exceptPlayer)
         {
-            foreach (KeyValuePair<int, StreamWriter> pair in writers)
+            lock (writers)
             {
-                if (pair.Key != exceptPlayer)
-                    pair.Value.WriteLine(text);
+                foreach (KeyValuePair<int, StreamWriter> pair in new List<KeyValuePair<int, StreamWriter>>(writers))
+                {
+                    try
+                    {
+                        if (pair.Key != exceptPlayer)
+                            pair.Value.WriteLine(text);
+                    }
+                    catch (IOException)
+                    {
+                        writers.Remove(pair.Key);
+                    }
+                }
             }
         }
 
@@ -175,6 +185,8 @@ namespace Monopolij.Remoting
             catch (IOException) { }
             catch (ObjectDisposedException) { }
 
+            lock (writers)
+                writers.Remove(player);
             if (!stopped && ClientDisconnected != null)
                 ClientDisconnected(this, new ClientEventArgs(player));
         }
