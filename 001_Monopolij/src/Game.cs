@@ -270,12 +270,15 @@ namespace Monopolij
 				#endregion
 				#region Implements CollectEachPlayer
 				case CardActions.CollectEachPlayer:
+					// Only active players with the cash pay; a charge they can't meet is not taken,
+					// and the current player collects what was taken. With 3 payers and 10 each, 30.
+					total = 0;
 					for (index = 0; index < players.Length; index++)
-						if (index != currentPlayer && players[index].Active)
+						if (index != currentPlayer && players[index].Active && players[index].Total >= (int)c[0])
+						{
 							ChangeTotal(index, -(int)c[0]);
-					// Only active players pay, matching the loop above. With 4 active players and 10
-					// each, this is 30.
-					total = ((int)c[0] * (CountActivePlayers() - 1));
+							total += (int)c[0];
+						}
 					ChangeTotal(currentPlayer, total);
 					OnLog(cp.PlayerName + ": " + type + ": " + c.Text + " ($" + total + ")");
 					break;
@@ -309,10 +312,11 @@ namespace Monopolij
 				#endregion
 				#region Implements PayEachPlayer
 				case CardActions.PayEachPlayer:
-					total = (-(int)c[0] * (players.Length - 1));
+					// Only active players are paid and counted.
+					total = (-(int)c[0] * (CountActivePlayers() - 1));
 					ChangeTotal(currentPlayer, total);
 					for (index = 0; index < players.Length; index++)
-						if (index != currentPlayer)
+						if (index != currentPlayer && players[index].Active)
 							ChangeTotal(index, (int)c[0]);
 					OnLog(cp.PlayerName + ": " + type + ": " + c.Text + " ($" + total + ")");
 					break;

@@ -318,7 +318,7 @@ namespace Monopolij.Tests
         }
 
         [Fact]
-        public void JailCardEndsTheTurnAndForfeitedPlayersNeitherPayNorKeepBuildings()
+        public void JailCardEndsTheTurnAndEachPlayerCardsSkipForfeitedPlayersAndChargesNotMet()
         {
             Game game = NewGame(3);
             CitySquare elm = (CitySquare)game.Squares[1], ash = (CitySquare)game.Squares[3];
@@ -330,10 +330,12 @@ namespace Monopolij.Tests
             Assert.False(elm.Mortgaged);
 
             // A double onto Community Chest draws the birthday card, then a double onto Chance the Go to Jail card.
-            game.SetNextCard(Array.FindIndex(game.Chest, c => c.Action == CardActions.CollectEachPlayer),
-                             Array.FindIndex(game.Chance, c => c.Action == CardActions.GoToJail));
+            // Player 2 can't meet the $10, so nobody pays and nobody falls into debt.
+            int birthday = Array.FindIndex(game.Chest, c => c.Action == CardActions.CollectEachPlayer);
+            game.SetNextCard(birthday, Array.FindIndex(game.Chance, c => c.Action == CardActions.GoToJail));
+            game.Players[2].Total = 5;
             game.HandleTurn(1, 1);
-            Assert.Equal(new[] { 1510, 1500, 1490 }, Array.ConvertAll(game.Players, p => p.Total));
+            Assert.Equal(new[] { 1500, 1500, 5 }, Array.ConvertAll(game.Players, p => p.Total));
             Assert.Equal(RollStatus.Roll, game.RollStatus);
             Place(game, 0, 5);
             game.HandleTurn(1, 1);
@@ -341,6 +343,13 @@ namespace Monopolij.Tests
             Assert.Equal(RollStatus.FinishMove, game.RollStatus);
             game.HandleTurn(0, 0);
             Assert.Equal(2, game.CurrentPlayer);
+
+            // The chairman card pays the one active player only.
+            game.Players[2].Total = 100;
+            game.SetNextCard(birthday, Array.FindIndex(game.Chance, c => c.Action == CardActions.PayEachPlayer));
+            Place(game, 2, 5);
+            game.HandleTurn(1, 1);
+            Assert.Equal(new[] { 1550, 1500, 50 }, Array.ConvertAll(game.Players, p => p.Total));
         }
     }
 }

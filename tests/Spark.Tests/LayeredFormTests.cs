@@ -50,6 +50,11 @@ namespace Spark.Tests
 				label.ForeColor = Color.Black;
 				label.Text = "Spark";
 				form.Elements.Add(label);
+				// Given its gradient before its bounds, as the designer writes it.
+				GradLabel gradient = new GradLabel();
+				gradient.BackColor = gradient.GradientColor = Color.Blue;
+				gradient.ClipRectangle = new Rectangle(0, 0, 40, 20);
+				form.Elements.Add(gradient);
 				form.Load();
 
 				// Elements are drawn shifted by the shadow (3) and the caption height.
@@ -57,6 +62,7 @@ namespace Spark.Tests
 				Point origin = new Point(63, captionHeight + 40);
 				Bitmap image = form.Image;
 				Assert.Equal(Color.White.ToArgb(), image.GetPixel(origin.X + 1, origin.Y + 1).ToArgb());
+				Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(3 + 20, captionHeight + 10).ToArgb());
 				bool text = false;
 				for (int x = 0; x < 80; x++)
 					for (int y = 0; y < 30; y++)

@@ -76,7 +76,7 @@ namespace Spark.Communication {
             hwpResponse.Close();
             // Login counts as successful only when the returned cookie contains the uin. Otherwise
             // the cookie is cleared, and Send refuses to run.
-            if (cookieStr.IndexOf(uin.ToString()) > -1)
+            if (cookieStr != null && cookieStr.IndexOf(uin.ToString()) > -1)
                 cookie = cookieStr;
             else {
                 cookie = string.Empty;
@@ -121,9 +121,11 @@ namespace Spark.Communication {
             hwsPost.Write(postBytes, 0, postBytes.Length);
             hwsPost.Close();
             HttpWebResponse hwpSend = (HttpWebResponse) hwrSend.GetResponse();
-            hwpSend.Close();
             // Success is judged from the final address after redirects: it must contain "thanks".
-            return hwpSend.ResponseUri.AbsolutePath.IndexOf("thanks") > -1;
+            // It is read before the response is closed.
+            bool sent = hwpSend.ResponseUri.AbsolutePath.IndexOf("thanks") > -1;
+            hwpSend.Close();
+            return sent;
         }
     }
 }

@@ -249,6 +249,8 @@ namespace Spark.Windows
 				g.DrawString(this.Text, new Font("Verdana", 10, FontStyle.Bold), SystemBrushes.ActiveCaptionText, captionRect, sf);
 			}
 
+			if (this.windowBitmap != null)
+				this.windowBitmap.Dispose();
 			this.windowBitmap = bitmap;
 			// The base frame is kept apart from controls and elements so they can be redrawn over
 			// a fresh copy.

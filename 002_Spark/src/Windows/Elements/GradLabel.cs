@@ -49,7 +49,7 @@ namespace Spark.Windows.Elements {
 					gradBrush.Dispose();
 
 				// The gradient runs from BackColor to gradColor across ClipRectangle. It is
-				// rebuilt only when GradientColor or GradientMode is set.
+				// rebuilt at each paint, so it follows the current bounds and colours.
 				gradBrush = new LinearGradientBrush(
 					ClipRectangle, BackColor, gradColor, gradMode
 				);
@@ -61,6 +61,7 @@ namespace Spark.Windows.Elements {
 		public override void Dispose() {
 			if (gradBrush != null)
 				gradBrush.Dispose();
+			format.Dispose();
 
 			base.Dispose();
 		}
@@ -114,10 +115,15 @@ namespace Spark.Windows.Elements {
 			Graphics g = e.Graphics;
 			
 			// An Empty gradient colour means a plain BackColor fill.
-			if (gradColor == Color.Empty)
-				g.FillRectangle(new SolidBrush(BackColor), e.ClipRectangle);
-			else
-				g.FillRectangle(gradBrush, e.ClipRectangle);
+			if (gradColor == Color.Empty) {
+				using (SolidBrush back = new SolidBrush(BackColor))
+					g.FillRectangle(back, e.ClipRectangle);
+			} else {
+				// A label still without a size has no brush and nothing to fill.
+				CreateGradientBrush();
+				if (gradBrush != null)
+					g.FillRectangle(gradBrush, e.ClipRectangle);
+			}
 
 			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 
@@ -174,7 +180,8 @@ namespace Spark.Windows.Elements {
 			float h = Math.Min(size.Height, Height - y - Padding.Bottom);
 
 
-			g.DrawString(Text, Font, new SolidBrush(ForeColor), new RectangleF(ClipRectangle.X + x, ClipRectangle.Y + y, w, h), format);
+			using (SolidBrush fore = new SolidBrush(ForeColor))
+				g.DrawString(Text, Font, fore, new RectangleF(ClipRectangle.X + x, ClipRectangle.Y + y, w, h), format);
 		}
 	}
 }
