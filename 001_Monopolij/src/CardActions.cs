@@ -1,11 +1,5 @@
 namespace Monopolij
 {
-    public enum CardType
-    {
-        Chance,
-        Chest
-    }
-
     /// <summary>
     /// Names are parsed from card text by Card, so they must match the data exactly.
     /// </summary>

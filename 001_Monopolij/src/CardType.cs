@@ -1,0 +1,8 @@
+namespace Monopolij
+{
+    public enum CardType
+    {
+        Chance,
+        Chest
+    }
+}
