@@ -36,13 +36,13 @@ namespace Monopolij
         /// <summary>
         /// This constructor leaves city null.
         /// </summary>
-        public CitySquare(int index, string name, Color color, int hPrice, int hMortgagePrice, int hHousePrice, int[] hRentRates) : base(index, name)
+        public CitySquare(int index, string name, Color color, int price, int mortgagePrice, int housePrice, int[] rentRates) : base(index, name)
         {
             squareColor = color;
-            price = hPrice;
-            mortgagePrice = hMortgagePrice;
-            housePrice = hHousePrice;
-            rentRates = hRentRates;
+            this.price = price;
+            this.mortgagePrice = mortgagePrice;
+            this.housePrice = housePrice;
+            this.rentRates = rentRates;
         }
 
         /// <summary>

@@ -340,20 +340,20 @@ namespace Monopolij
 		{
 			hotels = 0;
 			houses = 0;
-			CitySquare cd;
+			CitySquare cs;
 			// Determine paydues.
 			foreach (Square s in squares)
 			{
 				if (s is CitySquare)
 				{
-					cd = s as CitySquare;
-					if (cd.Owner == player)
+					cs = s as CitySquare;
+					if (cs.Owner == player)
 					{
 						// Five built houses count as one hotel and add nothing to houses.
-						if (cd.BuiltHouses == 5)
+						if (cs.BuiltHouses == 5)
 							++hotels;
 						else
-							houses += cd.BuiltHouses;
+							houses += cs.BuiltHouses;
 					}
 				}
 			}
@@ -388,9 +388,9 @@ namespace Monopolij
 		{
 			// 400 is paid only when landing exactly on GO with doubleSalary on; passing GO pays
 			// 200.
-			int aspirin = (doubleSalary && payDouble) ? 400 : 200;
-			ChangeTotal(player, aspirin);
-			OnLog("{0} received salary (${1})", players[player].PlayerName, aspirin);
+			int salary = (doubleSalary && payDouble) ? 400 : 200;
+			ChangeTotal(player, salary);
+			OnLog("{0} received salary (${1})", players[player].PlayerName, salary);
 		}
 
 		/// <summary>
@@ -687,11 +687,11 @@ namespace Monopolij
 		/// </summary>
 		private int CountActivePlayers()
 		{
-			int players = 0;
+			int count = 0;
 			foreach (Player p in this.players)
 				if (p.Active)
-					++players;
-			return players;
+					++count;
+			return count;
 		}
 
 		/// <summary>

@@ -731,13 +731,13 @@ namespace Monopolij
             foreach (XmlNode utility in utilityNodes)
             {
                 int index = int.Parse(utility.Attributes["index"].Value);
-                UtilitySquare acs = new UtilitySquare(index,
+                UtilitySquare us = new UtilitySquare(index,
                                     utility.Attributes["name"].Value,
                                     utility.Attributes["data"].Value);
-                acs.HasLogo = utility.Attributes["logo"] != null;
+                us.HasLogo = utility.Attributes["logo"] != null;
 
-                cityTable["Utilities"].Add(acs);
-                squares[index] = acs;
+                cityTable["Utilities"].Add(us);
+                squares[index] = us;
             }
 
             // cities
@@ -883,7 +883,7 @@ namespace Monopolij
             {
                 RollDice();
                 if (!fromMessage)
-                    game.GetNextCards(out cchance, out cchest);
+                    game.GetNextCards(out cchest, out cchance);
             }
 
             if (remote)
@@ -891,7 +891,7 @@ namespace Monopolij
                 switch (game.RollStatus)
                 {
                     case RollStatus.Roll:
-                        HandleNetworkAction(MessageType.Roll, dice1.Value, dice2.Value, cchance, cchest);
+                        HandleNetworkAction(MessageType.Roll, dice1.Value, dice2.Value, cchest, cchance);
                         break;
                     case RollStatus.PayDebt:
                         HandleNetworkAction(MessageType.PayDebt);

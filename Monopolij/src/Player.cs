@@ -126,11 +126,11 @@ namespace Monopolij
         /// <summary>
         /// Does not chain to the other constructors, so NetPlayer stays false and Index stays 0.
         /// </summary>
-        public Player(string pName, int money, int avatarIndex)
+        public Player(string name, int money, int avatarIndex)
         {
             this.AvatarIndex = avatarIndex;
             total = money;
-            name = pName;
+            this.name = name;
         }
 
         /// <summary>

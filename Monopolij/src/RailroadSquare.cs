@@ -23,15 +23,15 @@ namespace Monopolij
 
         /// <param name="index">The position of this square on the board</param>
         /// <param name="name">The name of this square</param>
-        /// <param name="hPrice">The price of the square</param>
-        /// <param name="hMortgagePrice">The mortgage value of the square</param>
-        /// <param name="hFees">The fees with one, two, three and four railroads owned.</param>
-        public RailroadSquare(int index, string name, int hPrice, int hMortgagePrice, int[] hFees) : base(index, name)
+        /// <param name="price">The price of the square</param>
+        /// <param name="mortgagePrice">The mortgage value of the square</param>
+        /// <param name="fees">The fees with one, two, three and four railroads owned.</param>
+        public RailroadSquare(int index, string name, int price, int mortgagePrice, int[] fees) : base(index, name)
         {
             Color = Color.Gray;
-            price = hPrice;
-            mortgagePrice = hMortgagePrice;
-            fees = hFees;
+            this.price = price;
+            this.mortgagePrice = mortgagePrice;
+            this.fees = fees;
         }
 
         /// <summary>

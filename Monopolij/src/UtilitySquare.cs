@@ -8,12 +8,12 @@ namespace Monopolij
 		/// <summary>
 		/// Create a new instance of <see cref="UtilitySquare"/>.
 		/// </summary>
-		public UtilitySquare(int index, string name, int hPrice, int hMortgagePrice)
+		public UtilitySquare(int index, string name, int price, int mortgagePrice)
 			: base(index, name)
 		{
 			Color = Color.Gray;
-			this.price = hPrice;
-			this.mortgagePrice = hMortgagePrice;
+			this.price = price;
+			this.mortgagePrice = mortgagePrice;
 
 		}
 

@@ -114,18 +114,18 @@ namespace Spark.Drawing.Effects {
 					// gives colour 0.
 					if (a > 0) { r /= a; g /= a; b /= a; }
 					a /= gauss;
-					byte px = (byte) Math.Round(r), py = (byte) Math.Round(g), pz = (byte) Math.Round(b), ar = (byte) Math.Round(a);
-					if (px > 255) px = 255;
-					if (py > 255) py = 255;
-					if (pz > 255) pz = 255;
-					if (ar > 255) ar = 255;
+					byte newR = (byte) Math.Round(r), newG = (byte) Math.Round(g), newB = (byte) Math.Round(b), newA = (byte) Math.Round(a);
+					if (newR > 255) newR = 255;
+					if (newG > 255) newG = 255;
+					if (newB > 255) newB = 255;
+					if (newA > 255) newA = 255;
 
 					// Packed as ARGB with alpha in the top byte, the same layout the shifts above
 					// read.
-					int newPix = ar;
-					newPix <<= 8; newPix |= px;
-					newPix <<= 8; newPix |= py;
-					newPix <<= 8; newPix |= pz;
+					int newPix = newA;
+					newPix <<= 8; newPix |= newR;
+					newPix <<= 8; newPix |= newG;
+					newPix <<= 8; newPix |= newB;
 
 					// Save blurred pixel to the bitmap
 					workBitmap.SetPixelArgb(col, row, newPix);
@@ -173,16 +173,16 @@ namespace Spark.Drawing.Effects {
 					// gives colour 0.
 					if (a > 0) { r /= a; g /= a; b /= a; }
 					a /= gauss;
-					byte px = (byte) Math.Round(r), py = (byte) Math.Round(g), pz = (byte) Math.Round(b), ar = (byte) Math.Round(a);
-					if (px > 255) px = 255;
-					if (py > 255) py = 255;
-					if (pz > 255) pz = 255;
-					if (ar > 255) ar = 255;
+					byte newR = (byte) Math.Round(r), newG = (byte) Math.Round(g), newB = (byte) Math.Round(b), newA = (byte) Math.Round(a);
+					if (newR > 255) newR = 255;
+					if (newG > 255) newG = 255;
+					if (newB > 255) newB = 255;
+					if (newA > 255) newA = 255;
 
-					int newPix = ar;
-					newPix <<= 8; newPix |= px;
-					newPix <<= 8; newPix |= py;
-					newPix <<= 8; newPix |= pz;
+					int newPix = newA;
+					newPix <<= 8; newPix |= newR;
+					newPix <<= 8; newPix |= newG;
+					newPix <<= 8; newPix |= newB;
 
 					// Save blurred pixel to the bitmap
 					bitmap.SetPixelArgb(col, row, newPix);
