@@ -17,7 +17,6 @@ namespace Monopolij
 		/// takes one, so a corner is as deep as the squares beside it.
 		/// </summary>
 		private const float Units = 12;
-		private const int HotelHouses = 5;
 
 		private Game game;
 		private Square selectedSquare;
@@ -161,7 +160,7 @@ namespace Monopolij
 
 				float size = band * 0.6f;
 				float gap = (band - size) / 2;
-				if (cs.BuiltHouses == HotelHouses)
+				if (cs.BuiltHouses == Game.MaxHouses)
 					g.FillRectangle(Brushes.Red, rct.X + rct.Width / 2 - size, rct.Y + gap, size * 2, size);
 				else
 					for (int i = 0; i < cs.BuiltHouses; i++)

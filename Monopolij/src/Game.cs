@@ -213,8 +213,8 @@ namespace Monopolij
 					// This is computed only for the log, e.g. from 35, 35 + 7 = 42 wraps to 2.
 					// MovePlayer does the real move and pays salary if GO is passed.
 					steps = cp.SquareIndex + 7;
-					if (steps >= 40)
-						steps -= 40;
+					if (steps >= BoardSquares)
+						steps -= BoardSquares;
 					MovePlayer(currentPlayer, 7);
 					// The card text is the format string, so a {0} in it receives the destination
 					// name.
@@ -350,7 +350,7 @@ namespace Monopolij
 					if (cs.Owner == player)
 					{
 						// Five built houses count as one hotel and add nothing to houses.
-						if (cs.BuiltHouses == 5)
+						if (cs.BuiltHouses == MaxHouses)
 							++hotels;
 						else
 							houses += cs.BuiltHouses;
@@ -581,14 +581,13 @@ namespace Monopolij
 				if (steps < 0)
 				{
 					--square;
-					// Wraps at 40 squares, as in BoardSquares.
 					if (square == -1)
-						square = 39;
+						square = BoardSquares - 1;
 				}
 				else
 				{
 					++square;
-					if (square == 40)
+					if (square == BoardSquares)
 						square = 0;
 				}
 				squares[square][player] = true;
@@ -899,7 +898,7 @@ namespace Monopolij
 					{
 						// Ensure the square can buy the house. Check if he owns the city squares in that city, if he has hotels 
 						// build already and if he has enough money to buy a house first.
-						return es.Owner == currentPlayer && OwnsCity(currentPlayer, cs) && cs.BuiltHouses < 5 &&
+						return es.Owner == currentPlayer && OwnsCity(currentPlayer, cs) && cs.BuiltHouses < MaxHouses &&
 							!(players[currentPlayer].Total < cs.HousePrice);
 					}
 				}

@@ -129,7 +129,7 @@ namespace Monopolij
 
             for (int i = 0; i < players.Length; i++)
             {
-                players[i].Total = 1500;
+                players[i].Total = Game.StartMoney;
                 squares[0][i] = true;
                 if (players[i].NetPlayer)
                 {
@@ -273,7 +273,7 @@ namespace Monopolij
                         break;
 
                     player = new Player(index, message.Parameters[1], myPlayerIndex != index, Convert.ToInt32(message.Parameters[2]));
-                    player.Total = 1500;
+                    player.Total = Game.StartMoney;
                     game.Players[index] = player;
                     game.Squares[0][index] = true;
 
@@ -696,7 +696,7 @@ namespace Monopolij
             XmlNodeList chestNodes = root.SelectNodes("cards/chest/item");
 
             cityTable = new Dictionary<string, List<Square>>(cityNodes.Count + 3);
-            squares = new Square[40];
+            squares = new Square[Game.BoardSquares];
 
             // action
             cityTable.Add("Actions", new List<Square>());

@@ -185,7 +185,7 @@ namespace Spark.Windows
 				// between them.
 				clientRect.Y -= 0.5f;
 				LinearGradientBrush clientBrush = new LinearGradientBrush(clientRect, this.clientStart, this.clientEnd, LinearGradientMode.Vertical);
-				ex.FillRoundRectangle(clientBrush, clientRect, 10f, RoundRectangleSides.Bottom);
+				ex.FillRoundRectangle(clientBrush, clientRect, Radius, RoundRectangleSides.Bottom);
 								
 				// Caption outline
 				captionRect.Height = this.captionHeight / 2; 
@@ -208,7 +208,7 @@ namespace Spark.Windows
 				pgb.CenterPoint = new PointF(rect.Width / 2, rect.Height / 2);
 				// Stepping in by one keeps the 3-pixel shadow pen inside the bitmap.
 				rect.Inflate(-1, -1);
-				ex.DrawRoundRectangle(new Pen(pgb, ShadowSize), rect, Radius + 3);
+				ex.DrawRoundRectangle(new Pen(pgb, ShadowSize), rect, Radius + ShadowSize);
 
 				// Icon
 				Rectangle iconRect = new Rectangle(Radius, Radius, 16, 16);
