@@ -947,9 +947,7 @@ namespace Monopolij
             HandleNetworkAction(MessageType.Sell, board.SelectedSquare.Index);
             game.HandleMortgageAndSell(board.SelectedSquare);
 
-            EstateSquare es = board.SelectedSquare as EstateSquare;
-
-            this.ShowInfo(es);
+            this.ShowInfo(board.SelectedSquare);
             SetRollText();
             playersPanel.Refresh();
             board.Refresh();

@@ -92,7 +92,6 @@ namespace Spark.Communication {
             if (message.Length > 160)
                 throw new ArgumentException("Message is too long (Max length=160).");
             NameValueCollection post = new NameValueCollection();
-            post = new NameValueCollection();
             post["country"] = country.ToString();
             post["prefix"] = "+" + country;
             post["carrier"] = carrier.ToString();

@@ -36,7 +36,7 @@ namespace Spark.Windows
 		private const int Radius = 10;
 		private Bitmap windowBitmap;
 		private Bitmap finalBitmap;
-		private double opacity = 1.0f;
+		private double opacity = 1.0;
 		private bool isLoaded = false;
 		private Color baseColor = Color.Black;
 		private Color border;

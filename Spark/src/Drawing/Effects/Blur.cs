@@ -30,9 +30,9 @@ namespace Spark.Drawing.Effects {
 			if (x <= alpha)
 				return 0;
 			else if (x >= alpha && x <= beta)
-				return (float) (2 * ((x - alpha) / (gamma - alpha)) * ((x - alpha) / (gamma - alpha)));
+				return 2 * ((x - alpha) / (gamma - alpha)) * ((x - alpha) / (gamma - alpha));
 			else if (x >= beta && x <= gamma)
-				return (float) (1 - 2 * ((x - gamma) / (gamma - alpha)) * ((x - gamma) / (gamma - alpha)));
+				return 1 - 2 * ((x - gamma) / (gamma - alpha)) * ((x - gamma) / (gamma - alpha));
 			else
 				return 1;
 		}
